@@ -94,8 +94,9 @@ namespace Siemens.MC.Drives.Acx.UI.SafetyAcceptanceTest
                 engineService?.OpenMask(controlPanelMeta, null);
 
                 // This path matches the LayoutManagerControl and FreePositionControl ids. An
-                // indexer returns null for a missing key, so a missing LayoutManager throws here.
-                m_Control = container.Controls["LayoutManager"].Controls["FreePositionControl"];
+                // indexer returns null for a missing key, so a missing LayoutManager leaves the control
+                // null, and Dispose still releases the engine.
+                m_Control = container.Controls["LayoutManager"]?.Controls["FreePositionControl"];
             }
         }
 

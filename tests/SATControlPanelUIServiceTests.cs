@@ -115,11 +115,17 @@ namespace Siemens.MC.Drives.Acx.UI.SafetyAcceptanceTest.Tests
         }
 
         [Fact]
-        public void CreateControlPanelUI_WithoutDriveObject_HasNoControl()
+        public void CreateControlPanelUI_WithoutDriveObjectOrMask_HasNoControl()
         {
+            var axis = (CoreObject)Drive("5.2");
+            axis["DOClass"] = "Axis";
+            m_Service.InitializeSdrEditorFunctionality(axis);
+            ISATControlPanelUI withoutMask = m_Service.CreateControlPanelUI(axis, null);
             ISATControlPanelUI controlPanel = m_Service.CreateControlPanelUI(null, null);
 
+            Assert.Null(withoutMask.GetControl());
             Assert.Null(controlPanel.GetControl());
+            withoutMask.Dispose();
             controlPanel.Dispose();
             Assert.Empty(m_Output.ToString());
         }
