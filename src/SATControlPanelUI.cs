@@ -1,4 +1,3 @@
-using System.ComponentModel.Design;
 using System.Linq;
 using Siemens.Automation.Basics;
 using Siemens.Automation.FrameApplication;
