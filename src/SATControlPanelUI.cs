@@ -92,10 +92,10 @@ namespace Siemens.MC.Drives.Acx.UI.SafetyAcceptanceTest
                 var engineService = m_UIEngine.GetService(typeof(IUIEngineServices)) as IUIEngineServices;
                 engineService?.OpenMask(controlPanelMeta, null);
 
-                // This path matches the LayoutManagerControl and FreePositionControl ids. An
-                // indexer returns null for a missing key, so a missing LayoutManager leaves the control
-                // null, and Dispose still releases the engine.
-                m_Control = container.Controls["LayoutManager"]?.Controls["FreePositionControl"];
+                // An indexer returns null for a missing key, so a missing LayoutManager leaves the
+                // control null, and Dispose still releases the engine.
+                m_Control = container.Controls[Constants.UIEngineIds.LayoutManagerControl]
+                    ?.Controls[Constants.UIEngineIds.FreePositionControl];
             }
         }
 
