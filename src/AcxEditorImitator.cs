@@ -114,7 +114,7 @@ namespace Siemens.MC.Drives.Acx.UI.SafetyAcceptanceTest
             // relative to the application start-up folder.
             string doFullAllocationDataPath = Acx.Common.Constants.OHREFDirectory + @"\" + fwVersion +
                                               @"\" + allocationData;
-            string allocationDataPath = System.IO.Path.GetFullPath(
+            string allocationDataPath = Path.GetFullPath(
                                         $@"{Application.StartupPath}\{doFullAllocationDataPath}");
             m_OnlineHelpProvider.ReadOnlineHelpData(fwVersion, allocationData, allocationDataPath);
         }
