@@ -117,10 +117,7 @@ namespace Siemens.MC.Drives.Acx.UI.SafetyAcceptanceTest.Tests
         [Fact]
         public void CreateControlPanelUI_WithoutDriveObjectOrMask_HasNoControl()
         {
-            var axis = (CoreObject)Drive("5.2");
-            axis["DOClass"] = "Axis";
-            m_Service.InitializeSdrEditorFunctionality(axis);
-            ISATControlPanelUI withoutMask = m_Service.CreateControlPanelUI(axis, null);
+            ISATControlPanelUI withoutMask = CreateControlPanelUI("Axis");
             ISATControlPanelUI controlPanel = m_Service.CreateControlPanelUI(null, null);
 
             Assert.Null(withoutMask.GetControl());
@@ -130,15 +127,15 @@ namespace Siemens.MC.Drives.Acx.UI.SafetyAcceptanceTest.Tests
             Assert.Empty(m_Output.ToString());
         }
 
-        private static ICoreObject Drive(string firmwareVersion)
+        private static ICoreObject Drive(string firmwareVersion, string doClass = "Drive")
         {
-            return new CoreObject { ["FirmwareVersion"] = firmwareVersion, ["DOType"] = "SERVO", ["DOClass"] = "Drive" };
+            return new CoreObject { ["FirmwareVersion"] = firmwareVersion, ["DOType"] = "SERVO", ["DOClass"] = doClass };
         }
 
-        private ISATControlPanelUI CreateControlPanelUI()
+        private ISATControlPanelUI CreateControlPanelUI(string doClass = "Drive")
         {
-            m_Service.InitializeSdrEditorFunctionality(Drive("5.2"));
-            return m_Service.CreateControlPanelUI(Drive("5.2"), null);
+            m_Service.InitializeSdrEditorFunctionality(Drive("5.2", doClass));
+            return m_Service.CreateControlPanelUI(Drive("5.2", doClass), null);
         }
     }
 }
